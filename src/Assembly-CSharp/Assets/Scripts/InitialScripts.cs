@@ -21,6 +21,11 @@ public class InitialScripts : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
+        if (!isLoadScene)
+        {
+            return;
+        }
+
         switch (loadModelName)
         {
             case "TMV virus":

@@ -54,6 +54,8 @@ public class AnimalCell_SC : MonoBehaviour
 
     void Update()
     {
+        _QuitOnConnectionErrors();
+
         if (planeEnabled == "true")
         {
             Session.GetTrackables<TrackedPlane>(m_NewPlanes, TrackableQueryFilter.New);
@@ -191,11 +193,6 @@ public class AnimalCell_SC : MonoBehaviour
             {
                 arObjects.transform.localScale += new Vector3(jssonScale, jssonScale, jssonScale);
                 arObjectsParts.transform.localScale += new Vector3(jssonScale, jssonScale, jssonScale);
-            }
-            else
-            {
-                arObjects.transform.localScale += new Vector3(10, 10, 10);
-                arObjectsParts.transform.localScale += new Vector3(10, 10, 10);
             }
         }
         else
@@ -352,6 +349,14 @@ public class AnimalCell_SC : MonoBehaviour
             m_IsQuitting = true;
             Invoke("_DoQuit", 0.5f);
         }
+    }
+
+    /// <summary>
+    /// Actually quit the application.
+    /// </summary>
+    private void _DoQuit()
+    {
+        Application.Quit();
     }
 
     private static void _ShowAndroidToastMessage(string message)
