@@ -63,8 +63,8 @@ public class JobTests
     [Fact]
     public void TapOnATrackedPlanePlacesTheCellThereAndOffEveryPlaneNothing()
     {
-        PlaceCell();
-        Run("AnimalCell_SC DeleteObject Yes", "AnimalCell_SC EnablePlane true");
+        Host.Load("AR_AnimalCell");
+        Run("AnimalCell_SC ChangeModel animalcell", "AnimalCell_SC EnablePlane true");
         Session.Planes.Add(new TrackedPlane { CenterPose = new Pose(new Vector3(5, 0, 5), Quaternion.identity), ExtentX = 1, ExtentZ = 1 });
         Run("touch 540 1900");
         Assert.Equal(2, SceneManager.objects.Count(go => go.name == "TrackedPlaneVisualizer(Clone)"));
