@@ -1,7 +1,7 @@
 // Does Unity's part for the app: builds the scenes as their scene files would hold them, delivers the
 // native app's UnitySendMessage calls, the touches and the device's ARCore status read from standard
 // input, runs the frames, and prints the scene after each. One frame a line:
-//   OBJECT METHOD MESSAGE | touch X Y [X2 Y2] | move X Y X2 Y2 | status STATUS | an empty line
+//   OBJECT METHOD MESSAGE | touch X Y [X2 Y2] | move X Y X2 Y2 | move X Y touch X2 Y2 | status STATUS | an empty line
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -39,10 +39,18 @@ public static class Host
                 break;
             case "touch":
             case "move":
-                for (int i = 1; i + 1 < words.Length; i += 2)
+                // Each finger takes the phase of the word before it: "move X Y touch X2 Y2" is a second finger landing.
+                TouchPhase phase = TouchPhase.Began;
+                for (int i = 0; i < words.Length; i++)
                 {
-                    var position = new Vector2(float.Parse(words[i]), float.Parse(words[i + 1]));
-                    touches.Add(new Touch { position = position, phase = words[0] == "touch" ? TouchPhase.Began : TouchPhase.Moved });
+                    if (words[i] == "touch" || words[i] == "move")
+                    {
+                        phase = words[i] == "touch" ? TouchPhase.Began : TouchPhase.Moved;
+                    }
+                    else
+                    {
+                        touches.Add(new Touch { position = new Vector2(float.Parse(words[i]), float.Parse(words[++i])), phase = phase });
+                    }
                 }
                 break;
             case "status":

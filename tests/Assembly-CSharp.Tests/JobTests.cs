@@ -21,6 +21,14 @@ public class JobTests
 
     static void AssertNear(float x, float y, float z, Vector3 actual) => Assert.Equal((x, y, z), (MathF.Round(actual.x, 2), MathF.Round(actual.y, 2), MathF.Round(actual.z, 2)));
 
+    static string Logged(params string[] lines)
+    {
+        var log = new StringWriter();
+        Console.SetOut(log);
+        Run(lines);
+        return log.ToString();
+    }
+
     static void PlaceCell()
     {
         Host.Load("AR_AnimalCell");
@@ -114,6 +122,10 @@ public class JobTests
         AssertNear(1, 1, 1, Parts.transform.localScale);
         Run("AnimalCell_SC ZoomObject No", "move 300 960 900 960");
         AssertNear(2, 2, 2, Cell.transform.localScale);
+        Run("AnimalCell_SC ZoomObject Yes", "touch 400 960", "move 400 960 touch 700 960", "move 400 960 1000 960");
+        AssertNear(4, 4, 4, Cell.transform.localScale);
+        Run("AnimalCell_SC EnablePlane true", "touch 400 960", "move 400 960 touch 600 960", "move 400 960 800 960");
+        AssertNear(8, 8, 8, Cell.transform.localScale);
     }
 
     [Fact]
@@ -130,6 +142,12 @@ public class JobTests
     [Fact]
     public void DeleteObjectDestroysBothModels()
     {
+        Host.Load("AR_AnimalCell");
+        string log = Logged("AnimalCell_SC ShowParts true", "AnimalCell_SC ZoomObject Yes", "AnimalCell_SC ChangeScale 0.5",
+            "touch 400 960 600 960", "AnimalCell_SC EnablePlane true", "touch 400 960 600 960", "AnimalCell_SC DeleteObject Yes",
+            "AnimalCell_SC EnablePlane false", "AnimalCell_SC ZoomObject No", "AnimalCell_SC ChangeModel animalcell", "touch 540 960");
+        Assert.DoesNotContain("Exception", log);
+        Assert.NotNull(Cell);
         PlaceCell();
         Run("AnimalCell_SC DeleteObject Yes");
         Assert.Null(Cell);

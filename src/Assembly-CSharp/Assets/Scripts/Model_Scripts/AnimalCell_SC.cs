@@ -135,9 +135,9 @@ public class AnimalCell_SC : MonoBehaviour
                     }
                 }
             }
-            if (Input.touchCount == 2 && zoomEnabled)
+            if (Input.touchCount == 2 && zoomEnabled && arObjects != null)
             {
-                if (Input.GetTouch(0).phase == TouchPhase.Began) // happens only on the first call
+                if (Input.GetTouch(0).phase == TouchPhase.Began || Input.GetTouch(1).phase == TouchPhase.Began) // happens only on the first call
                 {
                     initialFingersDistance = Vector2.Distance(Input.touches[0].position, Input.touches[1].position);
                     if (showParts == "true")
@@ -164,12 +164,12 @@ public class AnimalCell_SC : MonoBehaviour
                 }
             }
 
-            if (showParts == "true")
+            if (showParts == "true" && arObjects != null)
             {
                 arObjects.SetActive(false);
                 arObjectsParts.SetActive(true);
             }
-            else
+            else if (arObjects != null)
             {
                 arObjectsParts.SetActive(false);
                 arObjects.SetActive(true);
@@ -189,7 +189,7 @@ public class AnimalCell_SC : MonoBehaviour
                 sureDelete = string.Empty;
             }
 
-            if (jssonScale != 0)
+            if (jssonScale != 0 && arObjects != null)
             {
                 arObjects.transform.localScale += new Vector3(jssonScale, jssonScale, jssonScale);
                 arObjectsParts.transform.localScale += new Vector3(jssonScale, jssonScale, jssonScale);
@@ -263,9 +263,9 @@ public class AnimalCell_SC : MonoBehaviour
                     }
                 }
             }
-            if (Input.touchCount == 2 && zoomEnabled)
+            if (Input.touchCount == 2 && zoomEnabled && arObjects != null)
             {
-                if (touch.phase == TouchPhase.Began) // happens only on the first call
+                if (touch.phase == TouchPhase.Began || Input.GetTouch(1).phase == TouchPhase.Began) // happens only on the first call
                 {
                     initialFingersDistance = Vector2.Distance(Input.touches[0].position, Input.touches[1].position);
                     if (showParts == "true")
@@ -292,12 +292,12 @@ public class AnimalCell_SC : MonoBehaviour
                 }
             }
 
-            if (showParts == "true")
+            if (showParts == "true" && arObjects != null)
             {
                 arObjects.SetActive(false);
                 arObjectsParts.SetActive(true);
             }
-            else
+            else if (arObjects != null)
             {
                 arObjectsParts.SetActive(false);
                 arObjects.SetActive(true);
@@ -317,7 +317,7 @@ public class AnimalCell_SC : MonoBehaviour
                 sureDelete = string.Empty;
             }
 
-            if (jssonScale != 0)
+            if (jssonScale != 0 && arObjects != null)
             {
                 arObjects.transform.localScale += new Vector3(jssonScale, jssonScale, jssonScale);
                 arObjectsParts.transform.localScale += new Vector3(jssonScale, jssonScale, jssonScale);
