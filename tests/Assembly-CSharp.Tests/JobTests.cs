@@ -174,12 +174,10 @@ public class JobTests
     {
         Host.Load("AR_AnimalCell");
         Application.hasQuit = false;
-        var log = new StringWriter();
-        Console.SetOut(log);
         Run("");
         Assert.False(Application.hasQuit);
-        Run("status " + status);
-        Assert.Contains("android.widget.Toast.makeText(com.unity3d.player.UnityPlayer.currentActivity, " + toast, log.ToString());
+        string log = Logged("status " + status);
+        Assert.Contains("android.widget.Toast.makeText(com.unity3d.player.UnityPlayer.currentActivity, " + toast, log);
         Assert.True(Application.hasQuit);
     }
 }
