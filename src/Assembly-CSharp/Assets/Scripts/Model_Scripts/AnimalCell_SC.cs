@@ -35,7 +35,7 @@ public class AnimalCell_SC : MonoBehaviour
 
 
     List<TrackedPlane> m_NewPlanes = new List<TrackedPlane>();
-    float jssonScale;
+    float scaleStep;
 
     GameObject arObjects;
     GameObject arObjectsParts;
@@ -189,10 +189,10 @@ public class AnimalCell_SC : MonoBehaviour
                 sureDelete = string.Empty;
             }
 
-            if (jssonScale != 0 && arObjects != null)
+            if (scaleStep != 0 && arObjects != null)
             {
-                arObjects.transform.localScale += new Vector3(jssonScale, jssonScale, jssonScale);
-                arObjectsParts.transform.localScale += new Vector3(jssonScale, jssonScale, jssonScale);
+                arObjects.transform.localScale += new Vector3(scaleStep, scaleStep, scaleStep);
+                arObjectsParts.transform.localScale += new Vector3(scaleStep, scaleStep, scaleStep);
             }
         }
         else
@@ -317,10 +317,10 @@ public class AnimalCell_SC : MonoBehaviour
                 sureDelete = string.Empty;
             }
 
-            if (jssonScale != 0 && arObjects != null)
+            if (scaleStep != 0 && arObjects != null)
             {
-                arObjects.transform.localScale += new Vector3(jssonScale, jssonScale, jssonScale);
-                arObjectsParts.transform.localScale += new Vector3(jssonScale, jssonScale, jssonScale);
+                arObjects.transform.localScale += new Vector3(scaleStep, scaleStep, scaleStep);
+                arObjectsParts.transform.localScale += new Vector3(scaleStep, scaleStep, scaleStep);
             }
         }
     }
@@ -424,6 +424,6 @@ public class AnimalCell_SC : MonoBehaviour
 
     void ChangeScale(string scale)
     {
-        jssonScale = float.Parse(scale);
+        scaleStep = float.Parse(scale);
     }
 }
