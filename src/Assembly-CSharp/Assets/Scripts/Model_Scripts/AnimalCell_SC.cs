@@ -85,7 +85,7 @@ public class AnimalCell_SC : MonoBehaviour
 
                         if (Frame.Raycast(touch.position.x, touch.position.y, raycastFilter, out hit))
                         {
-                            var andyObject = hit.Trackable.CreateAnchor(hit.Pose);
+                            var anchor = hit.Trackable.CreateAnchor(hit.Pose);
 
                             switch (modelname)
                             {
@@ -110,7 +110,7 @@ public class AnimalCell_SC : MonoBehaviour
                                 arObjectsParts.transform.LookAt(cameraPositionSameY, arObjectsParts.transform.up);
                             }
 
-                            arObjectsParts.transform.parent = andyObject.transform;
+                            arObjectsParts.transform.parent = anchor.transform;
 
                             if ((hit.Flags & TrackableHitFlags.PlaneWithinPolygon) != TrackableHitFlags.None)
                             {
@@ -119,7 +119,7 @@ public class AnimalCell_SC : MonoBehaviour
                                 arObjects.transform.LookAt(cameraPositionSameY, arObjects.transform.up);
                             }
 
-                            arObjects.transform.parent = andyObject.transform;
+                            arObjects.transform.parent = anchor.transform;
 
                             if (showParts == "true")
                             {
