@@ -244,9 +244,7 @@ public class AnimalCell_SC : MonoBehaviour
 
                         arObjects.transform.parent = anchor.transform;
 
-                        Vector3 cameraPositionSameY_OLD = m_firstPersonCamera.transform.position;
-                        cameraPositionSameY_OLD.y = pose.position.y;
-                        arObjectsParts.transform.LookAt(cameraPositionSameY_OLD, arObjectsParts.transform.up);
+                        arObjectsParts.transform.LookAt(cameraPositionSameY, arObjectsParts.transform.up);
 
                         arObjectsParts.transform.parent = anchor.transform;
 
