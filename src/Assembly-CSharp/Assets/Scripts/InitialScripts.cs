@@ -9,8 +9,6 @@ public class InitialScripts : MonoBehaviour
     private bool isLoadScene = true;
     private string loadModelName = string.Empty;
 
-    private static Dictionary<string, int> cx;
-
 
 	// Use this for initialization
 	void Start () 
