@@ -9,7 +9,7 @@ using Xunit;
 // The engine, the session and the scene are static, as in Unity: the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job of ../shared/JOBS.md, run through the example's scenes and frames, one input line a frame.
+// Each job of the scripts, run through the example's scenes and frames, one input line a frame.
 public class JobTests
 {
     static GameObject Find(string name) => SceneManager.objects.Find(go => go.name == name);
